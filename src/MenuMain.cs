@@ -246,7 +246,8 @@ public class MenuMain : MonoBehaviour
 
     public int TimeInSeconds()
     {
-        return DateTime.Now.Hour*3600 + DateTime.Now.Minute*60 + DateTime.Now.Second;
+        DateTime now = DateTime.Now;
+        return now.Hour*3600 + now.Minute*60 + now.Second;
     }
 
     public void Click()
