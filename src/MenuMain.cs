@@ -198,8 +198,7 @@ public class MenuMain : MonoBehaviour
 				break;
 			}
 
-			Text txt = stUI.transform.GetChild(4).GetChild(j).GetChild(0).GetChild(0).GetComponent<Text> ();
-			txt.text = product.currencyCode + " " + product.price;
+			stUI.transform.GetChild(4).GetChild(j).GetChild(0).GetChild(0).GetComponent<Text> ().text = product.currencyCode + " " + product.price;
 		}
 	}
 
