@@ -14,7 +14,7 @@ public class MenuMain : MonoBehaviour
     public Text s;
 
     private AudioSource click;
-	bool dm = true;
+	bool debugMode = true;
 
 	GameObject Congratz,RS;
 
@@ -63,7 +63,7 @@ public class MenuMain : MonoBehaviour
         st = mUI.transform.GetChild(2).GetChild(2).GetChild(0).GetComponent<Text>();
         s = mUI.transform.GetChild(2).GetChild(3).GetChild(0).GetComponent<Text>();
 
-        dm = Debug.isDebugBuild;
+        debugMode = Debug.isDebugBuild;
 
         click = GetComponent<AudioSource>();
 
@@ -167,7 +167,7 @@ public class MenuMain : MonoBehaviour
 
 	public void Restore()
 	{
-		if (dm || PlayerPrefs.HasKey ("Cheater"))
+		if (debugMode || PlayerPrefs.HasKey ("Cheater"))
 		{
 			PlayerPrefs.SetInt("Cash", PlayerPrefs.GetInt("Cash") + 100000);
 		}
