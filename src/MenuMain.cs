@@ -8,7 +8,7 @@ public class MenuMain : MonoBehaviour
     private GameObject mUI;
     private GameObject sUI;
     private GameObject stUI;
-    private GameObject RD;
+    private GameObject resetUI;
     public Text start;
     public Text st;
     public Text s;
@@ -16,7 +16,7 @@ public class MenuMain : MonoBehaviour
     private AudioSource click;
 	bool debugMode = true;
 
-	GameObject Congratz,RS;
+	GameObject Congratz,restoredUI;
 
     public void HandlePurchase(Sdkbox.Product product)
     {
@@ -53,11 +53,11 @@ public class MenuMain : MonoBehaviour
         mUI = GameObject.Find ("MenuUI");
         sUI = GameObject.Find ("SettingsUI");
 		stUI = GameObject.Find ("StoreUI");
-        RD = sUI.transform.GetChild(7).gameObject;
+        resetUI = sUI.transform.GetChild(7).gameObject;
 		mUI.SetActive (true);
 		sUI.SetActive (false);
 		stUI.SetActive (false);
-        RD.SetActive(false);
+        resetUI.SetActive(false);
 
         start = mUI.transform.GetChild(2).GetChild(1).GetChild(0).GetComponent<Text>();
         st = mUI.transform.GetChild(2).GetChild(2).GetChild(0).GetComponent<Text>();
@@ -69,7 +69,7 @@ public class MenuMain : MonoBehaviour
 
 		Congratz = stUI.transform.GetChild(5).gameObject;
 
-        RS = sUI.transform.GetChild(8).gameObject;
+        restoredUI = sUI.transform.GetChild(8).gameObject;
     }
 
     private void Update() 
@@ -130,7 +130,7 @@ public class MenuMain : MonoBehaviour
         sUI.SetActive(false);
 		stUI.SetActive (false);
         mUI.SetActive(true);
-        RD.SetActive(false);
+        resetUI.SetActive(false);
     }
 
     public void OnOff()
@@ -156,13 +156,13 @@ public class MenuMain : MonoBehaviour
     {
         if(aga)
         {
-            RS.SetActive(true);
+            restoredUI.SetActive(true);
         }
     }
 
     public void Reset()
     {
-        RD.SetActive(true);
+        resetUI.SetActive(true);
     }
 
 	public void Restore()
@@ -212,7 +212,7 @@ public class MenuMain : MonoBehaviour
 
     public void OnCancel()
     {
-        RD.SetActive(false);
+        resetUI.SetActive(false);
         Appodeal.show(128);
     }
 
