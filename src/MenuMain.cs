@@ -152,9 +152,9 @@ public class MenuMain : MonoBehaviour
         PlayerPrefs.SetInt("AF", 1);
     }
 
-    public void RestoredSucessful(bool aga, string s)
+    public void RestoredSucessful(bool success, string s)
     {
-        if(aga)
+        if(success)
         {
             restoredUI.SetActive(true);
         }
